@@ -76,7 +76,8 @@ namespace Soviet
             camera = new Camera(new Vector3(0, 0, 10), Vector3.Zero, graphics.GraphicsDevice.Viewport.AspectRatio);
 
             // UDP Connect only fixes the default destination; no packets are exchanged here.
-            client.Connect("203.0.113.47", 9909);
+            // LIGHTS_HOST points it at another light controller.
+            client.Connect(Environment.GetEnvironmentVariable("LIGHTS_HOST") ?? "203.0.113.47", 9909);
             base.Initialize();
         }
 
