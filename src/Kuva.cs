@@ -20,15 +20,13 @@ namespace Soviet
         public GraphicsDevice device;
         public Vector2 Position { get { return position; } set { position = value; } }
         public float Alpha { get { return alpha; } set { alpha = value; } }
-        public Texture2D Image { get; set; }
+        public Texture2D Image { get { return image; } set { image = value; } }
         public float Rotation { get { return rotation; } set { rotation = value; } }
         public Vector2 Velocity { get { return velocity; } set { velocity = value; } }
 
         public Kuva(GraphicsDevice d, Texture2D kuva)
         {
             device = d;
-            // The Image property is auto-implemented and separate from this field; Draw uses the
-            // field.
             image = kuva;
             alpha = 0;
         }
