@@ -55,8 +55,8 @@ namespace Soviet
                 // one unit out from position.
                 AddVertex((normal - side1 - side2) * size / 2.0f + position, normal, new Vector2(0, 0));
                 AddVertex((normal - side1 + side2) * size / 2.0f + position, normal, new Vector2(1, 0));
-                AddVertex((normal + side1 + side2) * size / 2.0f + position, normal, new Vector2(0, 1));
-                AddVertex((normal + side1 - side2) * size / 2.0f + position, normal, new Vector2(1, 1));
+                AddVertex((normal + side1 + side2) * size / 2.0f + position, normal, new Vector2(1, 1));
+                AddVertex((normal + side1 - side2) * size / 2.0f + position, normal, new Vector2(0, 1));
             }
 
             InitializePrimitive(device);

@@ -272,7 +272,7 @@ namespace Soviet
                     client.Send(jono, jono.Length);
                 }
             }
-            else
+            else if (sceneTimer > start + 4)
             {
                 device.Clear(Color.Red);
             }
@@ -294,7 +294,7 @@ namespace Soviet
             {
                 // Drawn with its origin at its centre and scale 3, so it is centred on the screen
                 // at triple size.
-                spriteBatch.Draw(instanssiLenin, new Vector2(640 - instanssiLenin.Width / 2, 360 - instanssiLenin.Height / 2), null, Color.White, 0, new Vector2(instanssiLenin.Width / 2, instanssiLenin.Height / 2), 3, SpriteEffects.None, 1.0f);
+                spriteBatch.Draw(instanssiLenin, new Vector2(640, 360), null, Color.White, 0, new Vector2(instanssiLenin.Width / 2, instanssiLenin.Height / 2), 3, SpriteEffects.None, 1.0f);
             }
             if (sceneTimer > 103.0)
             {

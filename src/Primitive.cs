@@ -79,15 +79,13 @@ namespace Soviet
             GC.SuppressFinalize(this);
         }
 
-        /// <summary>
-        /// The BasicEffect created in InitializePrimitive is not disposed here.
-        /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
                 if (vertexBuffer != null) vertexBuffer.Dispose();
                 if (indexBuffer != null) indexBuffer.Dispose();
+                if (basicEffect != null) basicEffect.Dispose();
             }
         }
 
