@@ -11,7 +11,7 @@ namespace Soviet
         private float aspectRatio;
 
         private float pMinClippingDistance;
-        private float pMaxClippingDsitance;
+        private float pMaxClippingDistance;
         private Vector3 pLookAt;
         private Vector3 pPosition;
 
@@ -22,8 +22,8 @@ namespace Soviet
         }
         public float maxClippingDistance
         {
-            get { return pMaxClippingDsitance; }
-            set { pMaxClippingDsitance = value; calcMatrixes(); }
+            get { return pMaxClippingDistance; }
+            set { pMaxClippingDistance = value; calcMatrixes(); }
         }
         public Vector3 lookAt
         {
@@ -47,7 +47,7 @@ namespace Soviet
 
             // The far/near ratio of 10000 limits depth precision; raising the near plane improves
             // it.
-            pMaxClippingDsitance = 10000.0f;
+            pMaxClippingDistance = 10000.0f;
             pMinClippingDistance = 1.0f;
 
             calcMatrixes();
@@ -58,7 +58,7 @@ namespace Soviet
             viewMatrix = Matrix.CreateLookAt(pPosition, pLookAt, Vector3.Up);
             // The aspect ratio is fixed at construction, so a later viewport change is not
             // reflected.
-            projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45.0f), aspectRatio, pMinClippingDistance, pMaxClippingDsitance);
+            projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45.0f), aspectRatio, pMinClippingDistance, pMaxClippingDistance);
         }
     }
 }
