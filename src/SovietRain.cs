@@ -32,8 +32,6 @@ namespace Soviet
 
         public void Update(GameTime gameTime)
         {
-            // This random generator is not used.
-            Random random = new Random();
             for (int i = 0; i < planes.Count; i++)
             {
                 // Moves each plane down 0.01 units per update, so the fall speed follows the frame
