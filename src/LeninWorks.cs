@@ -69,7 +69,7 @@ namespace Soviet
                 Matrix mat = Matrix.CreateTranslation(-Vector3.UnitY/100);
                 leninWorks[i].Position = Vector3.Transform(leninWorks[i].Position, mat);
                 // Yaw grows by elapsed seconds, one radian per second.
-                leninWorks[i].Rotation = new Vector3(leninWorks[i].Rotation.X, leninWorks[i].Rotation.Y + gameTime.ElapsedGameTime.Milliseconds / (float)1000, leninWorks[i].Rotation.Z);
+                leninWorks[i].Rotation = new Vector3(leninWorks[i].Rotation.X, leninWorks[i].Rotation.Y + gameTime.ElapsedGameTime.Milliseconds / 1000.0f, leninWorks[i].Rotation.Z);
             }
             Matrix leninmat = Matrix.CreateTranslation(Vector3.UnitY / 400);
             lenin.Position = Vector3.Transform(lenin.Position, leninmat);

@@ -229,8 +229,8 @@ namespace Soviet
                     // down as alphaFinal rises so the lights dim with the final fade.
                     jono[7] = (byte)i;
                     jono[8] = (byte)((1f - alphaFinal) * 255);
-                    jono[9] = (byte)((1f - alphaFinal) * 255); ;
-                    jono[10] = (byte)((1f - alphaFinal) * 255); ;
+                    jono[9] = (byte)((1f - alphaFinal) * 255);
+                    jono[10] = (byte)((1f - alphaFinal) * 255);
                     client.Send(jono, jono.Length);
                 }
 
@@ -258,8 +258,8 @@ namespace Soviet
                 {
                     jono[7] = (byte)i;
                     jono[8] = (byte)((1f - alphaFinal) * 255);
-                    jono[9] = (byte)((1f - alphaFinal) * 255); ;
-                    jono[10] = (byte)((1f - alphaFinal) * 255); ;
+                    jono[9] = (byte)((1f - alphaFinal) * 255);
+                    jono[10] = (byte)((1f - alphaFinal) * 255);
                     client.Send(jono, jono.Length);
                 }
 
