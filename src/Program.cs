@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Input;
 namespace Soviet
 {
     /// <summary>
-    /// Entry point; the Main type below is the XNA game, not this method.
+    /// Entry point; the Main class is the XNA game, not this method.
     /// </summary>
     static class Program
     {
